@@ -83,6 +83,10 @@ namespace RagPong
         public Game1()
         {
             graphics = new GraphicsDeviceManager(this);
+            // The layout is for an 800x600 window (the hint lines at 450 and 500, the Credits'
+            // last line at 550); the framework's own default back buffer is only 480 high.
+            graphics.PreferredBackBufferWidth = 800;
+            graphics.PreferredBackBufferHeight = 600;
             Content.RootDirectory = "Content";
         }
 
