@@ -87,7 +87,7 @@ namespace RagPong
             // rather than scoring.
             if (Collision(rPlayer.getPaddle()))
             {
-                double angle = getBounceAngle(rPlayer);
+                double angle = MathHelper.ToRadians(getBounceAngle(rPlayer));
                 // Keeps the speed magnitude while the bounce angle redirects it. The vertical sign
                 // of travel is preserved.
                 double magnitude = Math.Sqrt(Math.Pow(speed.X,2) + Math.Pow(speed.Y, 2));
@@ -122,7 +122,7 @@ namespace RagPong
             }
             else if (Collision(lPlayer.getPaddle()))
             {
-                double angle = getBounceAngle(lPlayer);
+                double angle = MathHelper.ToRadians(getBounceAngle(lPlayer));
                 double magnitude = Math.Sqrt(Math.Pow(speed.X, 2) + Math.Pow(speed.Y, 2));
 
                 if (speed.Y >= 0)
