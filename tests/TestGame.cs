@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -12,7 +13,9 @@ namespace RagPong.Tests
     /// <summary>
     /// The real Game1 with its built content, driven a frame at a time: RunOneFrame runs
     /// Initialize and LoadContent on a real GraphicsDevice, then each Frame holds the given keys
-    /// through MonoGame's internal Keyboard.SetKeys and calls Update and Draw.
+    /// through MonoGame's internal Keyboard.SetKeys and calls Update and Draw. A test leaves its
+    /// game undisposed: Game.Dispose shuts MonoGame's sound down, and the next game's sounds then
+    /// fail to load.
     /// </summary>
     class TestGame : Game1
     {
@@ -21,6 +24,7 @@ namespace RagPong.Tests
 
         public TestGame()
         {
+            MediaPlayer.Stop();
             RunOneFrame();
         }
 
@@ -59,6 +63,7 @@ namespace RagPong.Tests
         internal ball Ball { get { return Get<ball>("pBall"); } }
         internal player Left { get { return Get<player>("lPlayer"); } }
         internal player Right { get { return Get<player>("rPlayer"); } }
+        internal powerUp[] Ups { get { return Get<powerUp[]>("ups"); } }
         internal GraphicsDeviceManager Graphics { get { return Get<GraphicsDeviceManager>("graphics"); } }
 
         static FieldInfo field(string name) { return typeof(Game1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance); }
