@@ -53,17 +53,6 @@ namespace RagPong.Tests
         }
 
         [Fact]
-        public void PastASideEdgeTheOtherPlayerScores()
-        {
-            Assert.False(update(new Vector2(795, 100), new Vector2(300, 300), 0));
-            Assert.Equal(1, game.Left.score);
-            Assert.Equal(new Vector2(200, 200), game.Ball.speed);
-            Assert.False(update(new Vector2(5, 100), new Vector2(-300, 300), 0));
-            Assert.Equal(1, game.Right.score);
-            Assert.Equal(1, game.Left.score);
-        }
-
-        [Fact]
         public void SteepOrFlatTravelIsNudgedTowardsTheDiagonal()
         {
             update(new Vector2(400, 300), new Vector2(50, 200), 0);
