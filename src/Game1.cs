@@ -248,9 +248,8 @@ namespace RagPong
                     new Vector3(screenWidth - 10 - rPlayer.pongPaddle.avatar.Width, screenHeight / 2f - rPlayer.pongPaddle.avatar.Height / 2f, 0),
                     new Vector3(screenWidth - 10, screenHeight / 2f + rPlayer.pongPaddle.avatar.Height / 2f, 0));
             
-            // The ball starts at the fixed point (400, 400), whatever the resolution. Its radius
-            // is half its texture height.
-            pBall.shell = new BoundingSphere(new Vector3(400, 400, 0), pBall.avatar.Height / 2f);
+            // The ball starts in the middle of the viewport. Its radius is half its texture height.
+            pBall.shell = new BoundingSphere(new Vector3(screenWidth / 2f, screenHeight / 2f, 0), pBall.avatar.Height / 2f);
             // Flipping each axis sign independently gives one of four diagonal directions with
             // equal odds.
             pBall.speed.X *= getRandomDirection();
@@ -346,8 +345,9 @@ namespace RagPong
                     {
                         menuSelect.Play();
                     }
-                    // Starting a game resets the scores, clears both players' power-ups, restarts
-                    // the spawn timer and rewinds the background.
+                    // Starting a game resets the scores, clears both players' power-ups and the
+                    // field's, puts the paddles and the ball back as after a point, restarts the
+                    // spawn timer and rewinds the background.
                     if (mainMenu.getSelectedName() == "New Game")
                     {
                         inMainMenu = false;
@@ -361,6 +361,9 @@ namespace RagPong
                         rPlayer.score = 0;
                         rPlayer.currentPU.active = false;
                         lPlayer.currentPU.active = false;
+                        ups[powerIndex].active = false;
+                        pBall.setDefaultSpeed();
+                        setScreen();
                         // The first power-up arrives after a fresh random 10–20 second wait,
                         // measured from timer 0.
                         millisecondsUntilPowerup = getRandomPowerupTime();

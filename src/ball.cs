@@ -45,6 +45,7 @@ namespace RagPong
 
         public ball(Vector2 s, Vector2 center, float radius, Texture2D a)
         {
+            speed = s;
             shell = new BoundingSphere(new Vector3(center.X, center.Y, 0.0f), radius);
             avatar = a;
 
@@ -230,7 +231,7 @@ namespace RagPong
                 }
             }
 
-            return 90.0f - (((paddleMiddle - ballPosition) / (paddleMiddle - halfHeight)) * (90.0f - paddleEdge));
+            return 90.0f - (((paddleMiddle - ballPosition) / halfHeight) * (90.0f - paddleEdge));
         }
 
         /// <summary>

@@ -43,11 +43,22 @@ namespace RagPong.Tests
             game.Left.currentPU.active = true;
             game.Set("timer", 5000.0);
             game.Set("scrollY", -300f);
+            // As a match left with HOME would be: the ball fast and mid-flight, a paddle moved and an
+            // item on the field.
+            game.Ball.shell.Center = new Vector3(100, 100, 0);
+            game.Ball.speed = new Vector2(400, -300);
+            game.Right.changePosition(new Vector2(0, -100));
+            game.Ups[1].active = true;
+            game.Set("powerIndex", 1);
             game.Press(Keys.Enter);
             Assert.False(game.Get<bool>("inMainMenu"));
             Assert.Equal(0, game.Left.score);
             Assert.Equal(0, game.Right.score);
             Assert.False(game.Left.currentPU.active);
+            Assert.False(game.Ups[1].active);
+            Assert.Equal(new Vector3(400, 300, 0), game.Ball.shell.Center);
+            Assert.Equal(new Vector2(200, 200), new Vector2(Math.Abs(game.Ball.speed.X), Math.Abs(game.Ball.speed.Y)));
+            Assert.Equal(250, game.Right.getUpperBound());
             Assert.Equal(0.0, game.Get<double>("timer"));
             Assert.Equal(0f, game.Get<float>("millisecondsLastPowerup"));
             Assert.InRange(game.Get<float>("millisecondsUntilPowerup"), 10000, 19999);
@@ -84,7 +95,7 @@ namespace RagPong.Tests
             Vector2 speed = b.speed;
             game.Frame(500);
             Assert.Equal(400 + speed.X / 2, b.shell.Center.X, 3);
-            Assert.Equal(400 + speed.Y / 2, b.shell.Center.Y, 3);
+            Assert.Equal(300 + speed.Y / 2, b.shell.Center.Y, 3);
             Assert.Equal(0.5f, b.rotationAngle, 3);
 
             game.Left.changePosition(new Vector2(0, -100));
@@ -93,7 +104,7 @@ namespace RagPong.Tests
             game.Frame(16);
             Assert.Equal(1, game.Left.score);
             Assert.Equal(0, game.Right.score);
-            Assert.Equal(new Vector3(400, 400, 0), b.shell.Center);
+            Assert.Equal(new Vector3(400, 300, 0), b.shell.Center);
             Assert.Equal(new Vector2(200, 200), new Vector2(Math.Abs(b.speed.X), Math.Abs(b.speed.Y)));
             Assert.Equal(250, game.Left.getUpperBound());
         }
@@ -146,7 +157,7 @@ namespace RagPong.Tests
             Assert.False(game.Get<bool>("gameOver"));
             Assert.Equal(0, game.Right.score);
             game.Frame(100);
-            Assert.NotEqual(new Vector3(400, 400, 0), game.Ball.shell.Center);
+            Assert.NotEqual(new Vector3(400, 300, 0), game.Ball.shell.Center);
         }
 
         [Fact]

@@ -34,21 +34,21 @@ namespace RagPong.Tests
         [Fact]
         public void PaddleTurnsTheBallBackFasterAndKeepsItsVerticalDirection()
         {
-            // Met 40 px from the lower end of a 190..290 box, the bounce angle is 80 degrees.
+            // Met 40 px from the lower end of a 100 px paddle, the bounce angle is 90 - 40 / 50 x 60
+            // = 42 degrees, wherever the paddle stands.
             double magnitude = Math.Sqrt(200 * 200 + 100 * 100) * 1.149;
-            float across = (float)(magnitude * Math.Cos(MathHelper.ToRadians(80)));
-            float along = (float)(magnitude * Math.Sin(MathHelper.ToRadians(80)));
-            // Then checkMinimumBallSpeed takes 10 from the vertical and gives it to the horizontal.
+            float across = (float)(magnitude * Math.Cos(MathHelper.ToRadians(42)));
+            float along = (float)(magnitude * Math.Sin(MathHelper.ToRadians(42)));
             game.Right.pongPaddle.box = new BoundingBox(new Vector3(770, 190, 0), new Vector3(790, 290, 0));
             update(new Vector2(760, 250), new Vector2(200, 100), 0);
-            Assert.Equal(-across - 10, game.Ball.speed.X, 2);
-            Assert.Equal(along - 10, game.Ball.speed.Y, 2);
+            Assert.Equal(-across, game.Ball.speed.X, 2);
+            Assert.Equal(along, game.Ball.speed.Y, 2);
             Assert.Equal(769, game.Ball.getRightBound(), 3);
 
-            game.Left.pongPaddle.box = new BoundingBox(new Vector3(10, 190, 0), new Vector3(30, 290, 0));
-            update(new Vector2(40, 250), new Vector2(-200, -100), 0);
-            Assert.Equal(across + 10, game.Ball.speed.X, 2);
-            Assert.Equal(-along + 10, game.Ball.speed.Y, 2);
+            game.Left.pongPaddle.box = new BoundingBox(new Vector3(10, 440, 0), new Vector3(30, 540, 0));
+            update(new Vector2(40, 500), new Vector2(-200, -100), 0);
+            Assert.Equal(across, game.Ball.speed.X, 2);
+            Assert.Equal(-along, game.Ball.speed.Y, 2);
             Assert.Equal(31, game.Ball.getLeftBound(), 3);
         }
 
