@@ -29,8 +29,8 @@ namespace RagPong
             this.shell.Center	= new Vector3(this.shell.Center.X + (speed.X*(float)elapsed), this.shell.Center.Y + (speed.Y*(float)elapsed), 0);
             float rightBound =	graphics.GraphicsDevice.Viewport.Width;
             float leftBound =		0;
-            float upperBound =	graphics.GraphicsDevice.Viewport.Height;
-            float lowerBound =	0;
+            float lowerBound =	graphics.GraphicsDevice.Viewport.Height;
+            float upperBound =	0;
             // Only one outcome per call. A paddle hit takes priority over the edges, and at most
             // one edge is corrected per call.
             if(Collision(rPlayer.getPaddle())){
@@ -55,14 +55,14 @@ namespace RagPong
                 this.changePosition(new Vector2(leftBound-getLeftBound(), 0));
                 return;
             }
-            else if(this.getLowerBound	()	>	upperBound		){
+            else if(this.getLowerBound	()	>	lowerBound		){
                 this.speed.Y = this.speed.Y * -1;
-                this.changePosition(new Vector2(0, upperBound-getLowerBound()));
+                this.changePosition(new Vector2(0, lowerBound-getLowerBound()));
                 return;
             }
-            else if(this.getUpperBound	()	<	lowerBound			){
+            else if(this.getUpperBound	()	<	upperBound			){
                 this.speed.Y = this.speed.Y * -1;
-                this.changePosition(new Vector2(0, lowerBound-getUpperBound()));
+                this.changePosition(new Vector2(0, upperBound-getUpperBound()));
             }		
         }
 
