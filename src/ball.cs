@@ -201,7 +201,7 @@ namespace RagPong
         //returns angle of ball bounce
         protected float getBounceAngle(player p)
         {
-            float ballPosition, paddleMiddle, paddleEdge = 30.0f;
+            float ballPosition, paddleEnd, paddleEdge = 30.0f;
             //so the ball won't go straight up and down.
             float halfHeight = (p.getLowerBound() - p.getUpperBound()) / 2.0f;
 
@@ -209,12 +209,12 @@ namespace RagPong
             if (shell.Center.Y < p.getUpperBound())
             {
                 ballPosition = p.getUpperBound();
-                paddleMiddle = p.getUpperBound();
+                paddleEnd = p.getUpperBound();
             }
             else if (shell.Center.Y > p.getLowerBound())
             {
                 ballPosition = p.getLowerBound();
-                paddleMiddle = p.getLowerBound();
+                paddleEnd = p.getLowerBound();
             }
             else
             {
@@ -222,16 +222,16 @@ namespace RagPong
                 if (p.getLowerBound() - shell.Center.Y > shell.Center.Y - p.getUpperBound())
                 {
                     ballPosition = shell.Center.Y;
-                    paddleMiddle = p.getUpperBound();
+                    paddleEnd = p.getUpperBound();
                 }
                 else
                 {
                     ballPosition = shell.Center.Y;
-                    paddleMiddle = p.getLowerBound();
+                    paddleEnd = p.getLowerBound();
                 }
             }
 
-            return 90.0f - (((paddleMiddle - ballPosition) / halfHeight) * (90.0f - paddleEdge));
+            return 90.0f - (((paddleEnd - ballPosition) / halfHeight) * (90.0f - paddleEdge));
         }
 
         /// <summary>
