@@ -73,7 +73,7 @@ namespace RagPong
             shell.Center = new Vector3((shell.Center.X + (speed.X * (float)elapsed)), (shell.Center.Y + (speed.Y * (float)elapsed)), 0.0f);            
             
             //just to make sure the angle doesn't get overflow
-            float circle = (float)(MathHelper.Pi * 2);
+            float circle = MathHelper.TwoPi;
             // Spin advances by elapsed time, and its direction flips on every paddle hit.
             rotationAngle += (float)(elapsed % circle) * rotationDirection;
             
