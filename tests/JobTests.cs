@@ -7,7 +7,7 @@ using Xunit;
 namespace RagPong.Tests
 {
     /// <summary>
-    /// One test for each job of the game (../shared/JOBS.md), each through Game1 as Program starts it.
+    /// One test for each job of the game, each through Game1 as Program starts it.
     /// </summary>
     public class JobTests
     {
